@@ -323,6 +323,54 @@ namespace QueueDispatcherLib
 			}
 		}
 
+		event IQSDSink_OnDataChangeEventHandler IQSDSink_Event.OnDataChange
+		{
+			add
+			{
+				add_OnDataChange(value);
+			}
+			remove
+			{
+				remove_OnDataChange(value);
+			}
+		}
+
+		event IQSDSink_OnCloseEventHandler IQSDSink_Event.OnClose
+		{
+			add
+			{
+				add_OnClose(value);
+			}
+			remove
+			{
+				remove_OnClose(value);
+			}
+		}
+
+		event IQSDSink_OnSnapshotEventHandler IQSDSink_Event.OnSnapshot
+		{
+			add
+			{
+				add_OnSnapshot(value);
+			}
+			remove
+			{
+				remove_OnSnapshot(value);
+			}
+		}
+
+		event IQSDSink_OnDataChangeTIDEventHandler IQSDSink_Event.OnDataChangeTID
+		{
+			add
+			{
+				add_OnDataChangeTID(value);
+			}
+			remove
+			{
+				remove_OnDataChangeTID(value);
+			}
+		}
+
 		public IQSDSink_EventProvider(object eventSource)
 		{
 			// Throws InvalidCastException here if the source does not implement
@@ -334,6 +382,32 @@ namespace QueueDispatcherLib
 		{
 			Finalize();
 			GC.SuppressFinalize(this);
+		}
+
+		/// <summary>
+		/// Unadvises every helper still attached and releases the connection point.
+		/// </summary>
+		public void Finalize()
+		{
+			Monitor.Enter(this);
+			try
+			{
+				if (m_ConnectionPoint == null)
+				{
+					return;
+				}
+				foreach (IQSDSink_SinkHelper sinkHelper in m_aEventSinkHelpers)
+				{
+					m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+				}
+				Marshal.ReleaseComObject(m_ConnectionPoint);
+				m_ConnectionPoint = null;
+				m_aEventSinkHelpers = null;
+			}
+			finally
+			{
+				Monitor.Exit(this);
+			}
 		}
 	}
 }

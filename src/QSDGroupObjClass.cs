@@ -36,5 +36,13 @@ namespace QueueDispatcherLib
 
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		public virtual extern void Write([In] uint size, [In] ref byte pBlob);
+
+		public virtual extern event IQSDSink_OnDataChangeEventHandler OnDataChange;
+
+		public virtual extern event IQSDSink_OnCloseEventHandler OnClose;
+
+		public virtual extern event IQSDSink_OnSnapshotEventHandler OnSnapshot;
+
+		public virtual extern event IQSDSink_OnDataChangeTIDEventHandler OnDataChangeTID;
 	}
 }

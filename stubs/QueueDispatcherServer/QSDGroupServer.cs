@@ -1,6 +1,6 @@
 // Stand-in for a group object of the queue dispatcher COM server, which these machines don't have.
-// It is its own connection point for IQSDSink, and serves its .NET events through the library's
-// event provider as the runtime would for the COM object.
+// It keeps the sinks advised on its IQSDSink connection point, and serves its .NET events through
+// the library's event provider as the runtime would for the COM object.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -10,7 +10,7 @@ using QueueDispatcherLib;
 
 namespace QueueDispatcherServer
 {
-	public class QSDGroupServer : QSDGroupObj, IQSDItem, IQSDSyncIO, IConnectionPointContainer, IConnectionPoint
+	public class QSDGroupServer : QSDGroupObj, IQSDItem, IQSDSyncIO, IConnectionPointContainer
 	{
 		private readonly uint m_ClientGID;
 
@@ -166,8 +166,9 @@ namespace QueueDispatcherServer
 				throw new COMException(null, HResult.CONNECT_E_NOCONNECTION);
 			}
 			// The event provider releases it with Marshal.ReleaseComObject, so it goes out as a COM
-			// object.
-			IntPtr unknown = Marshal.GetIUnknownForObject(this);
+			// object, a new one each time: Mono fails an assertion at exit when two live COM objects
+			// wrap one managed object.
+			IntPtr unknown = Marshal.GetIUnknownForObject(new QSDGroupConnectionPoint(this));
 			ppCP = (IConnectionPoint)Marshal.GetTypedObjectForIUnknown(unknown, Type.GetType("System.__ComObject"));
 			Marshal.Release(unknown);
 		}
@@ -177,30 +178,15 @@ namespace QueueDispatcherServer
 			throw new NotImplementedException();
 		}
 
-		public void Advise(object pUnkSink, out int pdwCookie)
+		internal void Advise(object pUnkSink, out int pdwCookie)
 		{
 			pdwCookie = ++m_NextCookie;
 			m_Sinks.Add(pdwCookie, (IQSDSink)pUnkSink);
 		}
 
-		public void Unadvise(int dwCookie)
+		internal void Unadvise(int dwCookie)
 		{
 			m_Sinks.Remove(dwCookie);
-		}
-
-		public void GetConnectionInterface(out Guid pIID)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void GetConnectionPointContainer(out IConnectionPointContainer ppCPC)
-		{
-			throw new NotImplementedException();
-		}
-
-		public void EnumConnections(out IEnumConnections ppEnum)
-		{
-			throw new NotImplementedException();
 		}
 
 		/// <summary>

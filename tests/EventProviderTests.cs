@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using QueueDispatcherLib;
 using Xunit;
 
 namespace QueueDispatcherLib.Tests

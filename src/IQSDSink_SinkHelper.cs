@@ -24,35 +24,35 @@ namespace QueueDispatcherLib
 		/// </summary>
 		public int m_dwCookie;
 
-		public void OnDataChange(uint a, ref byte b)
+		public void OnDataChange(uint size, ref byte pData)
 		{
 			if (m_OnDataChangeDelegate != null)
 			{
-				m_OnDataChangeDelegate(a, ref b);
+				m_OnDataChangeDelegate(size, ref pData);
 			}
 		}
 
-		public void OnClose(uint a)
+		public void OnClose(uint clientGID)
 		{
 			if (m_OnCloseDelegate != null)
 			{
-				m_OnCloseDelegate(a);
+				m_OnCloseDelegate(clientGID);
 			}
 		}
 
-		public void OnSnapshot(uint a, uint b, ref byte c)
+		public void OnSnapshot(uint tid, uint size, ref byte pSnap)
 		{
 			if (m_OnSnapshotDelegate != null)
 			{
-				m_OnSnapshotDelegate(a, b, ref c);
+				m_OnSnapshotDelegate(tid, size, ref pSnap);
 			}
 		}
 
-		public void OnDataChangeTID(uint a, uint b, ref byte c)
+		public void OnDataChangeTID(uint tid, uint size, ref byte pData)
 		{
 			if (m_OnDataChangeTIDDelegate != null)
 			{
-				m_OnDataChangeTIDDelegate(a, b, ref c);
+				m_OnDataChangeTIDDelegate(tid, size, ref pData);
 			}
 		}
 

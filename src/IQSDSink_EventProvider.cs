@@ -20,7 +20,6 @@ namespace QueueDispatcherLib
 		/// </summary>
 		private void Init()
 		{
-			IConnectionPoint ppCP = null;
 			// Interface ID of the outgoing event interface whose connection point is requested.
 			Guid riid = new Guid(new byte[16]
 			{
@@ -41,8 +40,7 @@ namespace QueueDispatcherLib
 				130,
 				105
 			});
-			m_ConnectionPointContainer.FindConnectionPoint(ref riid, out ppCP);
-			m_ConnectionPoint = (IConnectionPoint)ppCP;
+			m_ConnectionPointContainer.FindConnectionPoint(ref riid, out m_ConnectionPoint);
 			m_aEventSinkHelpers = new ArrayList();
 		}
 
@@ -60,11 +58,9 @@ namespace QueueDispatcherLib
 				// Each add gets its own helper and its own cookie. Adding the same handler twice
 				// advises twice and needs two removals.
 				IQSDSink_SinkHelper sinkHelper = new IQSDSink_SinkHelper();
-				int pdwCookie = 0;
 				// Advise runs before the helper is stored. If it throws, the list is left
 				// unchanged.
-				m_ConnectionPoint.Advise(sinkHelper, out pdwCookie);
-				sinkHelper.m_dwCookie = pdwCookie;
+				m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_OnDataChangeDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -135,9 +131,7 @@ namespace QueueDispatcherLib
 					Init();
 				}
 				IQSDSink_SinkHelper sinkHelper = new IQSDSink_SinkHelper();
-				int pdwCookie = 0;
-				m_ConnectionPoint.Advise(sinkHelper, out pdwCookie);
-				sinkHelper.m_dwCookie = pdwCookie;
+				m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_OnCloseDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -203,9 +197,7 @@ namespace QueueDispatcherLib
 					Init();
 				}
 				IQSDSink_SinkHelper sinkHelper = new IQSDSink_SinkHelper();
-				int pdwCookie = 0;
-				m_ConnectionPoint.Advise(sinkHelper, out pdwCookie);
-				sinkHelper.m_dwCookie = pdwCookie;
+				m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_OnSnapshotDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -268,9 +260,7 @@ namespace QueueDispatcherLib
 					Init();
 				}
 				IQSDSink_SinkHelper sinkHelper = new IQSDSink_SinkHelper();
-				int pdwCookie = 0;
-				m_ConnectionPoint.Advise(sinkHelper, out pdwCookie);
-				sinkHelper.m_dwCookie = pdwCookie;
+				m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_OnDataChangeTIDDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
